@@ -1,0 +1,80 @@
+using UnityEngine;
+
+public class CRankingItem : MonoBehaviour {
+
+    //reference
+    public UILabel RankText;
+    public UILabel playerNameTxt;
+    public UILabel scoreTxt;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    /// <summary>
+    /// Rank 1 to 3 get gold, silver and bronze styling; every other rank, including 0 or negative,
+    /// gets the grey style.
+    /// </summary>
+    public void UpdateRankItem(int _rank, string _name, decimal _score)
+    {
+        SetRankText(_rank);
+        SetTxtStyle(_rank);
+        SetPlayerName(_name);
+        SetScore(_score);
+    }
+
+    void SetPlayerName(string _name)
+    {
+        playerNameTxt.text = _name;
+    }
+
+    void SetScore(decimal _score)
+    {
+        scoreTxt.text = _score.ToString("#,##0");
+    }
+
+    void SetRankText(int _rank)
+    {
+        RankText.text = _rank.ToString();
+    }
+
+    void SetTxtStyle(int _rank)
+    {
+        if(_rank == 1)
+        {
+            gameObject.GetComponent<UISprite>().color = new Color(1f, 0.72f, 0f);
+            scoreTxt.color = new Color(1f, 1f, 1f);
+            scoreTxt.effectColor = new Color(0f, 0f, 0f);
+            RankText.color = new Color(1f, 0.72f, 0f);
+            RankText.fontSize = 75;
+        }
+        else if(_rank == 2)
+        {
+            gameObject.GetComponent<UISprite>().color = new Color(0.9f, 0.9f, 0.9f);
+            scoreTxt.color = new Color(1f, 0.72f, 0f);
+            scoreTxt.effectColor = new Color(0f, 0f, 0f);
+            RankText.color = new Color(0.9f, 0.9f, 0.9f);
+            RankText.fontSize = 72;
+        }
+        else if(_rank == 3)
+        {
+            gameObject.GetComponent<UISprite>().color = new Color(1f, 0.5f, 0f);
+            scoreTxt.color = new Color(1f, 1f, 1f);
+            scoreTxt.effectColor = new Color(0f, 0f, 0f);
+            RankText.color = new Color(1f, 0.5f, 0f);
+            RankText.fontSize = 68;
+        }
+        else
+        {
+            gameObject.GetComponent<UISprite>().color = new Color(0.6f, 0.6f, 0.6f);
+            scoreTxt.color = new Color(0.2f, 0.2f, 0.2f);
+            scoreTxt.effectColor = new Color(1f, 1f, 1f);
+            RankText.color = new Color(0.8f, 0.8f, 0.8f);
+            RankText.fontSize = 60;
+        }
+    }
+}

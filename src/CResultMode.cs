@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class CResultMode : CModeObject
+{
+	public CUiManager uiManager;
+
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		
+	}	
+	
+	public override void Init()
+	{
+		uiManager.SetUI(UiMode.UM_RESULT);
+
+		CADManager.mode = enumBannerMode.result;
+	}
+	
+	public override void Close()
+	{
+		CADManager.mode = enumBannerMode.none;
+	}
+	
+	public override void Pause(bool isPause)
+	{	
+	}
+}
