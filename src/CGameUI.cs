@@ -584,6 +584,10 @@ public class CGameUI : MonoBehaviour {
 		rewardTxt.SetActive(false);
 	}
 
+	private void gameover() {
+		GameObject.Find("ModeControl").SendMessage("Set", "ResultMode");
+	}
+
 	public void SetReward(string _reward ,decimal qnt) {
 		Debug.Log("reward Setting");
 		if(_reward == "gem") {

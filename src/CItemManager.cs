@@ -61,6 +61,7 @@ public class CItemManager : MonoBehaviour {
 	
 	public void BuyGold()
 	{
+		CalcBuyGoldData();
 		Vector3 tmpPos = new Vector3(Camera.main.transform.position.x, 2.5f, -5);
 		decimal gold = buyGoldData;
 
