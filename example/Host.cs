@@ -126,7 +126,11 @@ public static class Host
 		output.WriteLine("--- world ---");
 		foreach (GameObject root in Engine.Roots())
 			if (root.activeSelf && root.GetComponent<SpriteRenderer>() != null)
-				output.WriteLine(root.name + " x=" + root.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture));
+			{
+				CGaugeBase gauge = root.GetComponentInChildren<CGaugeBase>();
+				string hp = gauge != null ? " gauge=" + gauge.gauge.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture) : "";
+				output.WriteLine(root.name + " x=" + root.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture) + hp);
+			}
 		output.WriteLine("---");
 	}
 }

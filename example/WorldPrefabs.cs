@@ -27,12 +27,13 @@ public static class WorldPrefabs
 		return go;
 	}
 
-	// A world body: tag, collider box, sprite and its behaviour.
-	static T Body<T>(string name, string tag, float w, float h) where T : Component, new()
+	// A world body: tag, collider box (with a rigid body where it must meet triggers), sprite and its behaviour.
+	static T Body<T>(string name, string tag, float w, float h, bool rigid = false) where T : Component, new()
 	{
 		GameObject go = Obj(name);
 		go.tag = tag;
 		go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
+		if (rigid) go.AddComponent<Rigidbody2D>();
 		go.AddComponent<SpriteRenderer>();
 		return go.AddComponent<T>();
 	}
@@ -73,16 +74,11 @@ public static class WorldPrefabs
 
 			Reg("Prefabs/Bg/bg_" + a, Obj("bg_" + a).AddComponent<SpriteRenderer>());
 		}
-		for (int i = 0; i < 8; i++)
-		{
-			CPlayer unit = Body<CPlayer>("unit_" + i, "Player", 0.8f, 1);
-			unit.gameObject.AddComponent<Rigidbody2D>();
-			Reg("Prefabs/Unit/unit_" + i, unit);
-		}
-		Reg("Prefabs/GemStone", Body<CBase>("GemStone", "Player", 1.5f, 2));
-		Reg("Prefabs/Bullet/arrow", Body<CArrow>("arrow", "PlayerBullet", 0.5f, 0.2f));
-		for (int i = 0; i < 4; i++) Reg("Prefabs/Gold/coin_" + i, Obj("coin_" + i).AddComponent<CGold>());
-		CGold gem = Obj("gem").AddComponent<CGold>();
+		for (int i = 0; i < 8; i++) Reg("Prefabs/Unit/unit_" + i, Body<CPlayer>("unit_" + i, "Player", 0.8f, 1, true));
+		Reg("Prefabs/GemStone", Body<CBase>("GemStone", "Player", 1.5f, 2, true));
+		Reg("Prefabs/Bullet/arrow", Body<CArrow>("arrow", "PlayerBullet", 0.5f, 0.2f, true));
+		for (int i = 0; i < 4; i++) Reg("Prefabs/Gold/coin_" + i, Obj("coin_" + i).AddComponent<SpriteRenderer>().gameObject.AddComponent<CGold>());
+		CGold gem = Obj("gem").AddComponent<SpriteRenderer>().gameObject.AddComponent<CGold>();
 		gem.isGem = true;
 		Reg("Prefabs/Gold/gem", gem);
 

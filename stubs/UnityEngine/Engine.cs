@@ -64,6 +64,7 @@ namespace UnityEngine
 				bool any = false;
 				foreach (MonoBehaviour b in Behaviours())
 				{
+					if (b.destroyed || !b.gameObject.activeInHierarchy) continue;
 					b.EngineAwake();
 					if (b.started || !b.enabled) continue;
 					b.started = true;
@@ -212,7 +213,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < boxes.Count; j++)
 				{
 					BoxCollider2D a = boxes[i], b = boxes[j];
-					if (!Overlap(a, b)) continue;
+					if (!Overlap(a, b) || (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null)) continue;
 					int ha = a.GetHashCode(), hb = b.GetHashCode();
 					long key = ((long)Math.Min(ha, hb) << 32) | (uint)Math.Max(ha, hb);
 					now.Add(key);

@@ -282,7 +282,7 @@ namespace UnityEngine
 				foreach (object e in (IList)v) n.Add(CopyValue(e, map));
 				return n;
 			}
-			if (t.IsClass && t.IsSerializable && t != typeof(string) && !(v is Delegate))
+			if (t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && t != typeof(string) && !(v is Delegate))
 			{
 				object n = Activator.CreateInstance(t, true);
 				CopyFields(v, n, map);
