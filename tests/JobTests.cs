@@ -126,6 +126,9 @@ public class JobTests
 		Assert.Contains("Billing: consumed gem60", output);
 		Assert.Contains("popPanel/popBg/stageName", s[1]);
 		Assert.DoesNotContain("noAdInfoTxt", s[1]);
+		string ios = GameRunner.Play(Prefs(), ToTitle + "tap OnShopPopBtn\nwait 1\ntap OnIap_1_btn\nwait 1\nscreen\n",
+			stubs => stubs.GetType("IOSInAppPurchaseManager").GetMethod("AnswerPaidForTest").Invoke(null, new object[] { true }), "--platform", "ios");
+		Assert.Contains("gemTxt: \"30\"", ios);
 	}
 
 	[Fact]

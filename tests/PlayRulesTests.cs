@@ -179,4 +179,18 @@ public class PlayRulesTests {
 		Engine.Run(1.5f);
 		Assert.True(target.hits > 0);
 	}
+
+	[Fact]
+	public void SoundPlaysAtMostOneOfAKindEveryTenthOfASecond() {
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Engine.log = log;
+		Engine.Step();
+		CSoundManager.instance.Create(enumSound.getGold, Vector3.zero);
+		CSoundManager.instance.Create(enumSound.getGold, Vector3.zero);
+		CSoundManager.instance.Create(enumSound.dieMonster, Vector3.zero);
+		Engine.Run(0.12f);
+		CSoundManager.instance.Create(enumSound.getGold, Vector3.zero);
+		Assert.Equal(2, log.ToString().Split("Sound: getGold").Length - 1);
+		Assert.Equal(1, log.ToString().Split("Sound: DieMonster").Length - 1);
+	}
 }

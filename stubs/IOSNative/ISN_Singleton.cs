@@ -1,28 +1,9 @@
 // Stands in for iOS Native's ISN_Singleton: a MonoBehaviour made on first use.
-using System;
-using System.Collections;
 using UnityEngine;
 
-public class ISN_Singleton<T> : MonoBehaviour where T : MonoBehaviour, new() {
-	static T _instance;
-
-	// Makes a GameObject named after T with the component when missing or destroyed.
-	public static T Instance {
-		get {
-			if (_instance == null)
-				_instance = new GameObject(typeof(T).Name).AddComponent<T>();
-			return _instance;
-		}
-	}
-
-	// Runs a on a later frame, as the plugin's answers come.
-	internal void Later(Action a) { StartCoroutine(Next(a)); }
-
-	IEnumerator Next(Action a) {
-		int frame = Time.frameCount;
-		while (Time.frameCount == frame) yield return null;
-		a();
-	}
+// Made on first use like SA_Singleton, and answers on a later frame the same way.
+public class ISN_Singleton<T> : SA_Singleton<T> where T : MonoBehaviour, new() {
+	public static T Instance { get { return instance; } }
 }
 
 public class ISN_Result {
