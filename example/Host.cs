@@ -29,7 +29,6 @@ public static class Host
 			else if (args[i] == "--notice-server")
 			{
 				NoticeServer.Start(int.Parse(args[i + 1]), Path.Combine(AppContext.BaseDirectory, "notices"));
-				output.WriteLine("notice server on 127.0.0.1:" + args[i + 1] + " (Ctrl+C ends it)");
 				Thread.Sleep(Timeout.Infinite);
 			}
 		}
