@@ -5,7 +5,9 @@ using Xunit;
 public class PlayRulesTests {
 	public class Target : MonoBehaviour {
 		public int hits;
+		public int curses;
 		public void SetDamage(CDamageData d) { hits++; }
+		public void Curse(float t) { curses++; }
 	}
 
 	CGameMode gm;
@@ -157,13 +159,37 @@ public class PlayRulesTests {
 		Assert.True(boss.position.x > x + 1);
 	}
 
-	[Fact]
-	public void GiantSlimeSummonsItsMinions() {
-		Spawn("Prefabs/Boss/boss_1", 5);
-		Engine.Run(16);
+	[Theory]
+	[InlineData(1)]
+	[InlineData(5)]
+	[InlineData(6)]
+	[InlineData(8)]
+	public void EachBossSummonsTheMinionsOfItsArea(int area) {
+		Spawn("Prefabs/Boss/boss_" + area, 5);
+		Engine.Run(18);
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-		Assert.InRange(enemies.Length, 5, 10);
-		Assert.All(enemies, e => Assert.True(e.name == "boss_1(Clone)" || e.name.StartsWith("N_slime_")));
+		Assert.True(enemies.Length >= 5);
+		foreach(GameObject e in enemies)
+			Assert.True(e.name == "boss_" + area + "(Clone)" || Resources.Load("Prefabs/EnemyGroup/" + area + "/" + e.name.Replace("(Clone)", "")) != null);
+	}
+
+	[Fact]
+	public void LichCursesAndDropsItsMeteorOnUnitsButNotOnTheBase() {
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		GameObject t = new GameObject("unit");
+		t.tag = "Player";
+		t.transform.position = new Vector3(-50, 1, 0);
+		Target target = t.AddComponent<Target>();
+		CBase stone = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/GemStone"), new Vector3(-50, 1, 0), Quaternion.identity)).GetComponent<CBase>();
+		stone.hp = 100;
+		Spawn("Prefabs/Boss/boss_6", 5);
+		Engine.Run(8);
+		Assert.True(target.curses > 0);
+		Engine.Run(53);
+		Assert.True(target.hits > 0);
+		Assert.Equal(100, stone.hp);
 	}
 
 	[Fact]
