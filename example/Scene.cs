@@ -14,7 +14,7 @@ public static class Scene
 		Resources.Register("Fonts/default", new Font { name = "default" });
 		Resources.Register("Fonts/japanese", new Font { name = "japanese" });
 		for (int i = 0; i < 8; i++) Resources.Register("player_icon/" + i, new Sprite { name = "player_icon_" + i });
-		for (int i = 0; i < 12; i++) Resources.Register("artifact_icon/" + i, new Sprite { name = "artifact_icon_" + i });
+		for (int i = 0; i < 6; i++) Resources.Register("artifact_icon/" + i, new Sprite { name = "artifact_icon_" + i });
 		Help("Ko", "도움말: 식량으로 영웅을 소환해 보석을 지키세요.");
 		Help("En", "Help: summon heroes with food and guard the gem stone.");
 		Help("Jp", "ヘルプ：食料で英雄を召喚して宝石を守りましょう。");
