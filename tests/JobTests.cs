@@ -198,7 +198,7 @@ public class JobTests
 		Assert.Contains("unit_0(Clone)", s[2]);
 		Assert.Contains("N_slime", s[2]);
 		Assert.Contains("GemStone(Clone) x=-7.0", s[2]);
-		Assert.Contains("arrow(Clone)", output.Contains("arrow(Clone)") ? output : s[2]);
+		Assert.Contains("arrow(Clone)", output);
 		Assert.Contains("Sound: DieMonster", output);
 		Assert.Contains("Sound: getGold", output);
 		Assert.DoesNotContain("curGold: \"0\"", s[3]);
@@ -289,12 +289,13 @@ public class JobTests
 	public void J16_BossStageShowsTheSlimeItsFallingGaugeAndItsMinions()
 	{
 		string output = GameRunner.Play(Prefs("maxStage", "10", "skill", "1,0,0"), ToTitle + "tap OnStageModeBtn\nwait 1\ntap DcEventPop(Clone)/popWnd/OnCloseBtn\nwait 1\ntap Button_area_0\ntap easy/Button_10\nwait 1\nscreen\n" +
-			"tap Toggle_skill\ntap skill_1\nwait 1\nscreen\nwait 16\nscreen\n");
+			"tap Toggle_skill\ntap skill_1\nwait 1\nscreen\nwait 12\nscreen\nwait 2\nscreen\n");
 		string[] s = Screens(output);
 		Assert.Contains("boss_1(Clone) x=", s[0]);
 		Assert.Contains("gauge=1.00", s[0]);
 		Assert.DoesNotContain("gauge=1.00", s[1]);
-		Assert.True(s[2].Split("N_slime").Length - 1 >= 12);
+		// The slime summons 4 to 9 at 15 s; in two seconds at most two come from the stage itself.
+		Assert.True(s[3].Split("N_slime").Length - s[2].Split("N_slime").Length >= 3);
 	}
 
 	[Fact]
@@ -349,10 +350,10 @@ public class JobTests
 	public void J20_AdsAreAskedForAtTheTitleAndEveryThirdExitOnlyWithoutAPurchase()
 	{
 		string exits = Repeat("tap Button_area_0\ntap easy/Button_1\nwait 1\ntap OnPauseBtn\ntap OnHomeBtn\nwait 1\n", 3);
-		string free = GameRunner.Play(Prefs(), ToWave1 + "key escape\ntap OnHomeBtn\nwait 1\n" + exits);
+		string free = GameRunner.Play(Prefs(), ToWave1 + "key escape\nwait 1\ntap OnHomeBtn\nwait 1\n" + exits);
 		Assert.Equal(2, free.Split("Ads: interstitial requested").Length - 1);
 		Assert.Contains("Ads: banner stage_select", free);
-		string paid = GameRunner.Play(Prefs("inAppPurchase", "1"), ToWave1 + "key escape\ntap OnHomeBtn\nwait 1\n" + exits);
+		string paid = GameRunner.Play(Prefs("inAppPurchase", "1"), ToWave1 + "key escape\nwait 1\ntap OnHomeBtn\nwait 1\n" + exits);
 		Assert.DoesNotContain("Ads: interstitial requested", paid);
 	}
 }
