@@ -28,7 +28,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null); }
 		public static void Destroy(Object obj, float t = 0f) { if (obj) Engine.Destroy(obj, t); }
-		public static void DontDestroyOnLoad(Object obj) { }
 	}
 
 	public sealed class GameObject : Object
@@ -196,7 +195,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.target == this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); return new Coroutine(); }
 		public Coroutine StartCoroutine(string methodName, object value = null)
@@ -205,9 +203,6 @@ namespace UnityEngine
 			object r = m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
 			return StartCoroutine((IEnumerator)r);
 		}
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	static class Cloner
@@ -236,7 +231,6 @@ namespace UnityEngine
 
 		static GameObject CreateCopies(GameObject src, Transform parent, Dictionary<object, object> map)
 		{
-			bool was = Engine.running;
 			GameObject copy = new GameObject(src.name);
 			copy.tag = src.tag;
 			copy.SetActive(src.activeSelf);

@@ -69,14 +69,9 @@ namespace UnityEngine
 			File.WriteAllLines(path, lines);
 		}
 
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteAll() { values.Clear(); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void SetInt(string key, int value) { values[key] = value.ToString(); }
-		public static void SetFloat(string key, float value) { values[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { values[key] = value.Replace("\n", " "); }
 		public static int GetInt(string key, int defaultValue = 0) { int v; return values.ContainsKey(key) && int.TryParse(values[key], out v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { float v; return values.ContainsKey(key) && float.TryParse(values[key], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return values.ContainsKey(key) ? values[key] : defaultValue; }
 	}
 
@@ -108,8 +103,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 	}
-
-	public class SerializeField : Attribute { }
 
 	public class Sprite : Object { }
 	public class Font : Object { }
@@ -160,7 +153,6 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger;
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -171,15 +163,12 @@ namespace UnityEngine
 
 	public class Rigidbody2D : Component
 	{
-		public float gravityScale = 1f;
-		public bool isKinematic;
 	}
 
 	public class SpriteRenderer : Behaviour
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public int sortingOrder;
 	}
 
 	/// <summary>A real HTTP GET through HttpClient (which honours http_proxy).</summary>
@@ -204,7 +193,6 @@ namespace UnityEngine
 			});
 		}
 
-		public byte[] bytes { get { return data; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
 
 		/// <summary>Width and height from the PNG header; anything else gives Unity's 8x8 placeholder.</summary>
