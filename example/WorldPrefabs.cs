@@ -83,8 +83,8 @@ public static class WorldPrefabs
 		Reg("Prefabs/Gold/gem", gem);
 
 		foreach (enumEffect e in System.Enum.GetValues(typeof(enumEffect)))
-			Resources.Register("effect/eftPrefab_" + e, Obj("eftPrefab_" + e));
-		Resources.Register("effect/eftPrefab_meteor_lich", Obj("eftPrefab_meteor_lich"));
+			Reg("effect/eftPrefab_" + e, Obj("eftPrefab_" + e).AddComponent<SpriteRenderer>());
+		Reg("effect/eftPrefab_meteor_lich", Obj("eftPrefab_meteor_lich").AddComponent<SpriteRenderer>());
 		for (int i = 1; i <= 11; i++) Reg("Prefabs/TitleRun/TitleRun" + i, Obj("TitleRun" + i).AddComponent<SpriteRenderer>());
 
 		foreach (string s in new string[] { "dropTicket", "getGold", "DieMonster", "DieUnit", "getTicket" })
