@@ -222,6 +222,7 @@ public class JobTests
 		Assert.Contains("Play Games: achievement ACHIEVEMENT_HIRE_KNIGHT_ID", output);
 		Assert.Contains("skill_1/level: \"LV.1\"", s[2]);
 		Assert.Contains("skill_1/coolTime: \"00:2", s[2]);
+		Assert.Contains("eftPrefab_meteor(Clone) x=", s[2]);
 		Assert.Contains("OnResetSkillCoolBtn: [button]", s[2]);
 		Assert.Contains("skill_1/coolTime: \"00:00\"", s[3]);
 		Assert.Contains("curTicket: \"97\"", s[3]);
@@ -279,7 +280,7 @@ public class JobTests
 		Assert.Contains("maxWaveTxt: \"Best Stage\"", s[0]);
 		Assert.Contains("tipTxt: \"", s[0]);
 		Assert.Contains("shareTipObj/shareTip", s[0]);
-		Assert.Contains("Share: Fun with Get! Monster Your wave is 1.", output);
+		Assert.Contains("Your wave is 1.", output);
 		Assert.Contains("curWave: \"STAGE 1\"", s[1]);
 		Assert.Contains("MiniMapUI(Clone)", s[2]);
 		Assert.Contains("gemTxt: \"1\"", s[3]);

@@ -41,7 +41,7 @@ public static class NoticeServer {
 			string file = req.Length > 1 ? req[1].Substring(req[1].LastIndexOf('/') + 1) : "";
 			string status = "200 OK", type = "image/png";
 			byte[] body;
-			if (file == "getmonster_android.html" || file == "getmonster_ios.html") {
+			if (file.EndsWith(".html")) {
 				type = "text/html";
 				body = Encoding.UTF8.GetBytes(string.Join(" ", Directory.GetFiles(folder, "*.png").Select(Path.GetFileName)
 					.OrderBy(f => f, StringComparer.Ordinal).Select(f => "http://notice.example/notice/" + f)));
