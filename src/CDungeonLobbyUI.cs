@@ -32,6 +32,7 @@ public class CDungeonLobbyUI : MonoBehaviour {
 	// Use this for initialization
 	
 	private enumGameCenterLeaderboardTimeSpan lbTimeSpan = enumGameCenterLeaderboardTimeSpan.week;
+	private enumGameCenterLeaderboardTimeSpan requestTimeSpan;
 
 	void Start () {
 		leaderbordTitleTxt.trueTypeFont = CCommon.SetFont ();
@@ -80,6 +81,7 @@ public class CDungeonLobbyUI : MonoBehaviour {
 			return;
 		}
 		CGameCenter.UpdateScoresDisaplay += UpdateScoresDisaplay;
+		requestTimeSpan = lbTimeSpan;
 		CGameCenter.GetScores (25, lbTimeSpan, enumGameCenterLeaderboardCollectionType.global);
 		getScoreFlag = true;
 	}
@@ -91,7 +93,7 @@ public class CDungeonLobbyUI : MonoBehaviour {
 		for (int i=0; i<25; i++) {
 			CGameCenterScore tmp = CGameCenter.GetScore(i+1);
 			if (tmp == null) {
-				if( lbTimeSpan == enumGameCenterLeaderboardTimeSpan.allTime ) {
+				if( requestTimeSpan == enumGameCenterLeaderboardTimeSpan.allTime ) {
 					allRankObj[i].SetActive (false);
 				} else {
 					weekRankObj[i].SetActive(false);
@@ -100,7 +102,7 @@ public class CDungeonLobbyUI : MonoBehaviour {
 				continue;
 			}
 			string name = CGameCenter.GetPlayerNameByID (tmp.playerId);
-			if( lbTimeSpan == enumGameCenterLeaderboardTimeSpan.allTime ) {
+			if( requestTimeSpan == enumGameCenterLeaderboardTimeSpan.allTime ) {
 				allRankObj[i].SetActive (true);
 				allRankItem[i] = gridAll.transform.FindChild("rankingItem_" + (i+1)).GetComponent<CRankingItem>();				
 				allRankItem[i].UpdateRankItem(i+1, name, tmp.score );
@@ -116,6 +118,10 @@ public class CDungeonLobbyUI : MonoBehaviour {
 		CGameCenterScore myScore = CGameCenter.GetMyScore();
 		if (myScore != null) {
 			SetMyRank ( myScore.rank, (int)(myScore.score), myScore.score );
+		}
+
+		if (requestTimeSpan != lbTimeSpan) {
+			GetScores ();
 		}
 	}
 

@@ -95,14 +95,14 @@ public class CGameUI : MonoBehaviour {
 		}
 		gameObject.GetComponent<AudioSource>().Play();
 
-		// Free builds with no purchase show the no-ads panel, and the pause panel is centred next
-		// to it. Otherwise the pause panel moves left.
+		// Free builds with no purchase show the no-ads panel, and the pause panel moves left to
+		// make room for it. Otherwise the pause panel is centred.
 		if(CCommon.isFree && CCommon.inAppPurchase == 0) {
-			pausePanel.transform.localPosition = new Vector2(0.0f, 20.0f);
+			pausePanel.transform.localPosition = new Vector2(-320.0f, 20.0f);
 			noAdInfoPanel.SetActive(true);
 		}
 		else {
-			pausePanel.transform.localPosition = new Vector2(-320.0f, 20.0f);
+			pausePanel.transform.localPosition = new Vector2(0.0f, 20.0f);
 			noAdInfoPanel.SetActive(false);
 		}
 
@@ -375,8 +375,9 @@ public class CGameUI : MonoBehaviour {
 			}
 		}
 
-		// This is called every tick, so the half-price sprite is always reset to the normal one.
-		SetEnableOffSaleArtifactBuyBtn(false);
+		// This is called every tick, so without a sale the half-price sprite is reset to the normal one.
+		if(!artifact50Off)
+			SetEnableOffSaleArtifactBuyBtn(false);
 	}
 
 	void Update() {
@@ -525,6 +526,7 @@ public class CGameUI : MonoBehaviour {
 	}
 
 	public void SetEnableOffSaleArtifactBuyBtn(bool _flag, string _leftTime="") {
+		artifact50Off = _flag;
 		if(_flag) {
 			artifactBuyBtn.normalSprite = "get_random_artifact_50off";
 			artifactOffSaleLeftTime.text = _leftTime;

@@ -32,6 +32,9 @@ public class CNoticeManager : MonoBehaviour
 		WWW getUrl = new WWW(url);
 		yield return getUrl;
 		
+		if(!string.IsNullOrEmpty(getUrl.error))
+			yield break;
+		
 		string[] texUrl = getUrl.text.Split(' ');
 		
 		loadingProcess = texUrl.Length;
@@ -49,7 +52,8 @@ public class CNoticeManager : MonoBehaviour
 		WWW getUrl = new WWW(url);
 		yield return getUrl;		
 
-		texList.Add(getUrl.texture);
+		if(string.IsNullOrEmpty(getUrl.error))
+			texList.Add(getUrl.texture);
 		
 		loadingProcess--;
 		

@@ -22,6 +22,9 @@ public class CTitleMode : CModeObject
 	
 		if(runObject == null)
 		{
+			if(curRun == 11)
+				curRun = 0;
+
 			if(curRun%2 == 0)
 				pos.x = -16;
 			else
@@ -35,8 +38,6 @@ public class CTitleMode : CModeObject
 			}
 
 			curRun++;
-			if(curRun == 11)
-				curRun = 0;
 		}
 		
 		pos = runObject.transform.position;

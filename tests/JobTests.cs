@@ -72,7 +72,10 @@ public class JobTests
 		Assert.Equal(2, output.Split("Dialog: Quit?").Length - 1);
 		Assert.Contains("Application.Quit", output);
 		Assert.Equal(6, s.Length);
-		Assert.Contains("SOUND OFF", GameRunner.Play(prefs, ToTitle + "screen\n"));
+		string again = GameRunner.Play(prefs, ToTitle + "screen\nwait 95\nscreen\n");
+		Assert.Contains("SOUND OFF", again);
+		// The eleventh runner, last of the cycle, crosses the title too.
+		Assert.Contains("TitleRun11(Clone) x=", again);
 	}
 
 	[Fact]
@@ -339,6 +342,9 @@ public class JobTests
 			Assert.Contains("GetNoticeImage 0 : ", output);
 			Assert.Contains(" : 4", output);
 			Assert.Contains(" : 8", output);
+			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
+			// An unreachable server starts no image downloads.
+			Assert.DoesNotContain("GetNoticeImage", GameRunner.Play(Prefs(), "wait 30\n"));
 		}
 		finally
 		{
