@@ -42,7 +42,7 @@ public class CArtifactItem : MonoBehaviour {
 			upgradePrice += 5;
 		}
 		
-		if( (_curGrade < _maxGrade) && (curGrade != 0)) {
+		if( (_curGrade < _maxGrade) && (_curGrade != 0)) {
 			if( CCommon.curGem >= upgradePrice ) {
 				CCommon.availableFlag[2] = true;
 			}

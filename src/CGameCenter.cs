@@ -93,6 +93,7 @@ public class CGameCenter
 				case enumAchievement.HireHealer10000: 	res = "ACHIEVEMENT_HIRE_HEALER_ID"; break;
 				case enumAchievement.HireSpearman10000:	res = "ACHIEVEMENT_HIRE_SPEARMAN_ID"; break;
 				case enumAchievement.HireCannon10000: 	res = "ACHIEVEMENT_HIRE_CANNON_ID"; break;
+				case enumAchievement.HireMage10000: 	res = "ACHIEVEMENT_HIRE_MAGE_ID"; break;
 				case enumAchievement.KillMonster10000: 	res = "ACHIEVEMENT_KILL_MONSTER_ID"; break;
 				case enumAchievement.KillBoss2000:		res = "ACHIEVEMENT_KILL_BOSS_ID"; break;
 				case enumAchievement.GetStar108: 		res = "ACHIEVEMENT_GET_STAR_ID"; break;

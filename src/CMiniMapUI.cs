@@ -267,6 +267,7 @@ public class CMiniMapUI : MonoBehaviour {
 
     public void OnAreaBtn()
     {
+        CancelInvoke("SetInActivePop");
         SetActivePop();
         
         TweenPosition obj = popBg.GetComponent<TweenPosition>();

@@ -34,6 +34,7 @@ public class CShopPop : MonoBehaviour {
 
         goldTxt.text = CCommon.curGold.ToString("#,##0");
         gemTxt.text = CCommon.curGem.ToString();
+        SetPrice(price);
     }
 
     public void SetPrice(int _price)
@@ -41,9 +42,8 @@ public class CShopPop : MonoBehaviour {
         price = _price;
         priceTxt.text = "X" + _price;
 
-        // Unlike CGoldDropBtn, a balance exactly equal to the price still shows red, although
-        // OnBuyGold allows that purchase.
-        if (CCommon.curGem <= _price)
+        // Red when the gems are short of the price, as OnBuyGold checks.
+        if (CCommon.curGem < _price)
         {
             priceTxt.color = new Color(0.8f, 0f, 0f);
         }
