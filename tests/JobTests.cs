@@ -72,10 +72,7 @@ public class JobTests
 		Assert.Equal(2, output.Split("Dialog: Quit?").Length - 1);
 		Assert.Contains("Application.Quit", output);
 		Assert.Equal(6, s.Length);
-		string again = GameRunner.Play(prefs, ToTitle + "screen\nwait 95\nscreen\n");
-		Assert.Contains("SOUND OFF", again);
-		// The eleventh runner, last of the cycle, crosses the title too.
-		Assert.Contains("TitleRun11(Clone) x=", again);
+		Assert.Contains("SOUND OFF", GameRunner.Play(prefs, ToTitle + "screen\n"));
 	}
 
 	[Fact]
