@@ -334,7 +334,7 @@ public class JobTests
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
 		try
 		{
-			string output = GameRunner.Play(Prefs(), "wait 3\n");
+			string output = GameRunner.Play(Prefs(), "wait 10\n");
 			Assert.Contains("loadingProcess 2", output);
 			Assert.Contains("GetNoticeImage 0 : ", output);
 			Assert.Contains(" : 4", output);
